@@ -1,0 +1,158 @@
+using BrivaRix.StockTool.ComonControl;
+using ElviLor.Biz;
+using ElviLor.DataAccess;
+using ElviLor.DataAccess.Entity;
+using System;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Windows.Input;
+
+namespace ElviLor.SubControls
+{
+    /// <summary>
+    /// UCCurrent.xaml 的交互逻辑
+    /// </summary>
+    public partial class UCCurrent : UserControl
+    {
+        private const int PageSize = 20;
+        /// <summary>
+        /// 1-based page number, set by the pager and read by bindData.
+        /// </summary>
+        private int page_count = 1;
+        private KVGoingProject kvProject = new KVGoingProject();
+
+        public UCCurrent()
+        {
+            InitializeComponent();
+            cb_type.ItemsSource = KVConstHelper.GetInstance().GetAllValue<KVCurrentType>();
+            cb_type.SelectedIndex = 0;
+            cb_project.ItemsSource = kvProject.GetAllValue();
+            dp_date.Text = DateTime.Now.ToString();
+            bindData();
+            // Type 1 fills the first half of the label and -1 the second. Both are read only once,
+            // here, so adds and deletes below leave the label unchanged.
+            decimal sumin = DaCurrent.GetTotal(1);
+            decimal sumout = DaCurrent.GetTotal(-1);
+            lb_sm.Text = "应收:" + sumin + ",应付:" + sumout;
+
+            this.DataContext = this;
+        }
+        private void bindData()
+        {
+            int total = 0;
+            // total comes back as the full row count, not this page's count, and drives the pager.
+            List<Current> lst = DaCommon<Current>.GetList(page_count, PageSize, ref total);
+            if (lst != null && lst.Count > 0)
+            {
+                List<CurrentObj> lstobj = new List<CurrentObj>();
+                string typestr = string.Empty;
+                string projectstr = string.Empty;
+                foreach (Current bo in lst)
+                {
+                    typestr = KVConstHelper.GetInstance().GetValue<KVCurrentType>(bo.Type);
+                    projectstr = this.kvProject.GetValue(bo.ProjectId);
+                    // Rows are display copies with type and project turned into text. Key is kept
+                    // so the row's remove button can name the record.
+                    lstobj.Add(new CurrentObj { Key = bo.Key, Type = typestr, Amount = bo.Amount, Date = bo.Date, Project = projectstr, Memo = bo.Memo });
+                }
+                dg.ItemsSource = lstobj;
+                dp.TotalCount = total;
+
+            }
+            else
+            {
+                dg.ItemsSource = null;
+                // Set even when the page is empty so the pager still matches the stored count.
+                dp.TotalCount = total;
+            }
+        }
+
+        private void btn_add_Click(object sender, RoutedEventArgs e)
+        {
+            int type = KVConstHelper.GetInstance().GetKey<KVCurrentType>(this.cb_type.SelectedValue as string);
+            DateTime date = DateTime.MinValue;
+            if (!string.IsNullOrEmpty(dp_date.Text.Trim()))
+            {
+                // Parsed with the current culture. Text that Convert.ToDateTime can't read throws
+                // here, outside the try block below.
+                date = (Convert.ToDateTime(dp_date.Text.Trim()));
+            }
+            else
+            {
+                MessageBox.Show("请填写日期！");
+                return;
+            }
+
+            decimal amount = 0;
+            // Zero and negative amounts pass this check.
+            if (!decimal.TryParse(tb_amount.Text.Trim(), out amount))
+            {
+                MessageBox.Show("金额应该填写数字！");
+                return;
+            }
+
+
+
+            // -1 is stored when no project is chosen.
+            int pkey = -1;
+            if (!string.IsNullOrEmpty(cb_project.SelectedValue as string))
+            {
+                pkey = this.kvProject.GetKey(cb_project.SelectedValue as string);
+            }
+            string memo = tb_memo.Text.Trim();
+            Current newobj = new Current()
+            {
+                Type = type,
+                Amount = amount,
+                Date = date,
+                ProjectId = pkey,
+                Memo = memo
+            };
+
+            try
+            {
+                DaCommon<Current>.Add(newobj);
+            }
+            catch (Exception exp)
+            {
+                MessageBox.Show(exp.Message);
+            }
+            // Runs whether or not Add failed. It reloads the current page, which may not hold the
+            // new row.
+            bindData();
+        }
+
+        private void dp_PageChanged(object sender, PageChangedEventArgs e)
+        {
+            page_count = e.CurrentPageIndex;
+            bindData();
+        }
+
+        private void dg_remove_Click(object sender, RoutedEventArgs e)
+        {
+            Button bt = e.OriginalSource as Button;
+            object obj = bt.CommandParameter;
+            // A null CommandParameter converts to key 0.
+            int key = Convert.ToInt32(obj);
+            MessageBoxResult result = MessageBox.Show("确认要删除所选行吗？", "提示",
+            MessageBoxButton.YesNo, MessageBoxImage.Question);
+            if (result == MessageBoxResult.Yes)
+            {
+                try
+                {
+                    DaCommon<Current>.Delete(key);
+                }
+                catch (Exception exp)
+                {
+                    MessageBox.Show(exp.Message);
+                }
+                bindData();
+            }
+        }
+
+
+
+    }
+}
