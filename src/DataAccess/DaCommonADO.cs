@@ -18,6 +18,31 @@ namespace ElviLor.DataAccess
         private static string ConnectString = ConfigurationManager.ConnectionStrings["DBConnectString"].ToString();
 
         /// <summary>
+        /// Registers the SQLite provider factories, which .NET does not read from configuration,
+        /// and creates the database file from the shipped schema ElviLor.sql when it is missing.
+        /// The program calls this at startup, before any other data access.
+        /// </summary>
+        public static void InitDatabase()
+        {
+            DbProviderFactories.RegisterFactory("System.Data.SQLite", SQLiteFactory.Instance);
+            DbProviderFactories.RegisterFactory("System.Data.SQLite.EF6", System.Data.SQLite.EF6.SQLiteProviderFactory.Instance);
+            string dbPath = AppDomain.CurrentDomain.BaseDirectory;
+            if (System.IO.File.Exists(dbPath + ConnectString))
+            {
+                return;
+            }
+            using (SQLiteConnection conn = new SQLiteConnection("DataSource = " + dbPath + ConnectString + ";Version = 3"))
+            {
+                conn.Open();
+                using (SQLiteCommand command = conn.CreateCommand())
+                {
+                    command.CommandText = System.IO.File.ReadAllText(dbPath + "ElviLor.sql");
+                    command.ExecuteNonQuery();
+                }
+            }
+        }
+
+        /// <summary>
         /// The caller supplies Key. Memo is always stored as an empty string.
         /// </summary>
         public static void InsertStaff(int key,string name)
