@@ -51,9 +51,9 @@ namespace ElviLor.DataAccess
                 // context is open.
                 foreach (var item in query)
                 {
-                    // Entries without a project (ProjectId 0) are dropped here, after the database
-                    // has already totalled them.
-                    if (item.projectId == 0)
+                    // Entries without a project (ProjectId -1, or 0) are dropped here, after the
+                    // database has already totalled them.
+                    if (item.projectId <= 0)
                     {
                         continue;
                     }
