@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using ElviLor.Biz;
 using ElviLor.DataAccess;
 using ElviLor.DataAccess.Entity;
@@ -8,10 +10,12 @@ namespace ElviLor.Tests
     public class StartTests : Database
     {
         [Fact]
-        public void StartCreatesTheDatabaseAndAnAddedAccountBookIsListed()
+        public void StartCreatesTheDatabaseOnceAndAnAddedAccountBookIsListed()
         {
+            Assert.True(File.Exists(AppDomain.CurrentDomain.BaseDirectory + "ElviLor.db"));
             DaCommon<AccountBook>.Add(new AccountBook { Name = "现金", Memo = "m" });
 
+            DaCommonADO.InitDatabase();
             int total = 0;
             var list = GetList.GetListAccountBook(1, 20, ref total);
 
