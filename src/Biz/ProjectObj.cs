@@ -93,7 +93,8 @@ namespace ElviLor.Biz
         public int Status { get; set; }
         /// <summary>
         /// Converts between the stored Status number and its display name through KVConstHelper, so
-        /// the setter expects one of the names in StatusNames.
+        /// the setter expects one of the names in StatusNames. Any other name, such as null from a
+        /// cleared selection, is ignored and the previous status remains.
         /// </summary>
         public string StatusName
         {
@@ -103,7 +104,10 @@ namespace ElviLor.Biz
             }
             set
             {
-                Status = KVConstHelper.GetInstance().GetKey<KVProjectStatus>(value);
+                if (StatusNames.Contains(value))
+                {
+                    Status = KVConstHelper.GetInstance().GetKey<KVProjectStatus>(value);
+                }
             }
         }
 

@@ -44,7 +44,7 @@ namespace ElviLor.SubControls
             }
         }
         /// <summary>
-        /// Current page, set from the pager. A new search does not reset it.
+        /// Current page, set from the pager. A new search goes back to page 1.
         /// </summary>
         private int page_count = 1;
         private KVKeyValue kv = new KVKeyValue();
@@ -138,12 +138,20 @@ namespace ElviLor.SubControls
             DateTime date_start = DateTime.MinValue;
             if (!string.IsNullOrEmpty(dp_date_start_search.Text.Trim()))
             {
-                date_start = Convert.ToDateTime(dp_date_start_search.Text.Trim());
+                if (!DateTime.TryParse(dp_date_start_search.Text.Trim(), out date_start))
+                {
+                    MessageBox.Show("日期格式不正确！");
+                    return;
+                }
             }
             DateTime date_end = DateTime.MinValue;
             if (!string.IsNullOrEmpty(dp_date_end_search.Text.Trim()))
             {
-                date_end = Convert.ToDateTime(dp_date_end_search.Text.Trim());
+                if (!DateTime.TryParse(dp_date_end_search.Text.Trim(), out date_end))
+                {
+                    MessageBox.Show("日期格式不正确！");
+                    return;
+                }
             }
 
             int project = -1;
@@ -242,7 +250,11 @@ namespace ElviLor.SubControls
             DateTime date = DateTime.MinValue;
             if (!string.IsNullOrEmpty(dp_date.Text.Trim()))
             {
-                date = Convert.ToDateTime(dp_date.Text.Trim());
+                if (!DateTime.TryParse(dp_date.Text.Trim(), out date))
+                {
+                    MessageBox.Show("日期格式不正确！");
+                    return;
+                }
             }
             else
             {
@@ -361,6 +373,8 @@ namespace ElviLor.SubControls
 
         private void btn_search_Click(object sender, RoutedEventArgs e)
         {
+            page_count = 1;
+            dp.CurrentPageIndex = 1;
             bindData();
         }
 

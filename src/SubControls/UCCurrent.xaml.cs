@@ -31,11 +31,6 @@ namespace ElviLor.SubControls
             cb_project.ItemsSource = kvProject.GetAllValue();
             dp_date.Text = DateTime.Now.ToString();
             bindData();
-            // Type 1 fills the first half of the label and -1 the second. Both are read only once,
-            // here, so adds and deletes below leave the label unchanged.
-            decimal sumin = DaCurrent.GetTotal(1);
-            decimal sumout = DaCurrent.GetTotal(-1);
-            lb_sm.Text = "应收:" + sumin + ",应付:" + sumout;
 
             this.DataContext = this;
         }
@@ -67,6 +62,11 @@ namespace ElviLor.SubControls
                 // Set even when the page is empty so the pager still matches the stored count.
                 dp.TotalCount = total;
             }
+            // Type 1 fills the first half of the label and -1 the second. Both are read again on
+            // every reload, so adds and deletes show in the label.
+            decimal sumin = DaCurrent.GetTotal(1);
+            decimal sumout = DaCurrent.GetTotal(-1);
+            lb_sm.Text = "应收:" + sumin + ",应付:" + sumout;
         }
 
         private void btn_add_Click(object sender, RoutedEventArgs e)
@@ -75,9 +75,12 @@ namespace ElviLor.SubControls
             DateTime date = DateTime.MinValue;
             if (!string.IsNullOrEmpty(dp_date.Text.Trim()))
             {
-                // Parsed with the current culture. Text that Convert.ToDateTime can't read throws
-                // here, outside the try block below.
-                date = (Convert.ToDateTime(dp_date.Text.Trim()));
+                // Parsed with the current culture.
+                if (!DateTime.TryParse(dp_date.Text.Trim(), out date))
+                {
+                    MessageBox.Show("日期格式不正确！");
+                    return;
+                }
             }
             else
             {

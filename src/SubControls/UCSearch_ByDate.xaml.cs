@@ -49,12 +49,20 @@ namespace ElviLor.SubControls
             DateTime startdate = DateTime.MinValue;
             if (!string.IsNullOrEmpty(dp_date_start.Text.Trim()))
             {
-                startdate = (Convert.ToDateTime(dp_date_start.Text.Trim()));
+                if (!DateTime.TryParse(dp_date_start.Text.Trim(), out startdate))
+                {
+                    MessageBox.Show("日期格式不正确！");
+                    return;
+                }
             }
             DateTime enddate = DateTime.MinValue;
             if (!string.IsNullOrEmpty(dp_date_end.Text.Trim()))
             {
-                enddate = (Convert.ToDateTime(dp_date_end.Text.Trim()));
+                if (!DateTime.TryParse(dp_date_end.Text.Trim(), out enddate))
+                {
+                    MessageBox.Show("日期格式不正确！");
+                    return;
+                }
             }
             int kvAccountBook_key = -1;
 
@@ -130,8 +138,6 @@ namespace ElviLor.SubControls
             decimal in_sum = SumList.Sum(d => d.Income);
             decimal out_sum = SumList.Sum(d => d.Outcome);
             lb_sm.Text = "收入:" + in_sum + ",支出:" + out_sum;
-            // page_count isn't reset, so after a search the grid shows that page number of the new
-            // result. It is empty if the new result has fewer pages.
             showPage();
 
 
@@ -140,6 +146,8 @@ namespace ElviLor.SubControls
 
         private void btn_search_Click(object sender, RoutedEventArgs e)
         {
+            page_count = 1;
+            dp.CurrentPageIndex = 1;
             this.bindData();
         }
 

@@ -52,15 +52,22 @@ namespace ElviLor.SubControls
 
             if (!string.IsNullOrEmpty(dp_date_start.Text.Trim()))
             {
-                // Convert.ToDateTime parses with the current culture and throws FormatException on
-                // text it cannot read.
-                StartDate = Convert.ToDateTime(dp_date_start.Text.Trim());
+                // Parsed with the current culture.
+                if (!DateTime.TryParse(dp_date_start.Text.Trim(), out StartDate))
+                {
+                    MessageBox.Show("日期格式不正确！");
+                    return;
+                }
             }
 
             DateTime EndDate = DateTime.MinValue;
             if (!string.IsNullOrEmpty(dp_date_end.Text.Trim()))
             {
-                EndDate = Convert.ToDateTime(dp_date_end.Text.Trim());
+                if (!DateTime.TryParse(dp_date_end.Text.Trim(), out EndDate))
+                {
+                    MessageBox.Show("日期格式不正确！");
+                    return;
+                }
             }
 
             int accountbookid = -1;
@@ -136,6 +143,8 @@ namespace ElviLor.SubControls
 
         private void btn_search_Click(object sender, RoutedEventArgs e)
         {
+            this.page_count = 1;
+            dp.CurrentPageIndex = 1;
             this.bindData();
         }
 

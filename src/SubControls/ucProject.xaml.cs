@@ -56,14 +56,21 @@ namespace ElviLor.SubControls
             }
             string contractsum_str = tb_ContractSum.Text.Trim();
             int contractsum = 0;
-            // The parse result is ignored. Empty, non-numeric, fractional ("12.5") or out-of-range
-            // text all save as 0.
-            int.TryParse(contractsum_str, out contractsum);
+            // Empty text saves as 0. Non-numeric, fractional ("12.5") or out-of-range text is refused.
+            if (!string.IsNullOrEmpty(contractsum_str) && !int.TryParse(contractsum_str, out contractsum))
+            {
+                MessageBox.Show("合同金额应该填写整数！");
+                return;
+            }
 
             string sum_str = tb_Sum.Text.Trim();
             int sum = 0;
-            // Same rule as the contract sum: anything int.TryParse rejects becomes 0.
-            int.TryParse(sum_str, out sum);
+            // Same rule as the contract sum.
+            if (!string.IsNullOrEmpty(sum_str) && !int.TryParse(sum_str, out sum))
+            {
+                MessageBox.Show("决算金额应该填写整数！");
+                return;
+            }
 
             string statusStr = cbStatus.SelectedValue as string;
             int status = KVConstHelper.GetInstance().GetKey<KVProjectStatus>(statusStr);
@@ -74,15 +81,22 @@ namespace ElviLor.SubControls
             string start_str = dpStart.Text.Trim();
             if (!string.IsNullOrEmpty(start_str))
             {
-                // Unparsable text throws here, before the try block.
-                startdate = (Convert.ToDateTime(start_str));
+                if (!DateTime.TryParse(start_str, out startdate))
+                {
+                    MessageBox.Show("日期格式不正确！");
+                    return;
+                }
             }
 
             DateTime enddate = DateTime.MinValue;
             string end_str = dpEnd.Text.Trim();
             if (!string.IsNullOrEmpty(end_str))
             {
-                enddate = (Convert.ToDateTime(end_str));
+                if (!DateTime.TryParse(end_str, out enddate))
+                {
+                    MessageBox.Show("日期格式不正确！");
+                    return;
+                }
             }
 
             Project newobj = new Project()

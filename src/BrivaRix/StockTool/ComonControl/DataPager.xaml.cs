@@ -14,7 +14,10 @@ namespace BrivaRix.StockTool.ComonControl
 
         private int _totalCount;
 
-        public int CurrentPageIndex { get; private set; } = 1;
+        /// <summary>
+        /// Set by a screen that starts a new search; the next TotalCount shows it.
+        /// </summary>
+        public int CurrentPageIndex { get; set; } = 1;
 
         /// <summary>
         /// The number of rows in all pages. Setting it keeps the current page.
