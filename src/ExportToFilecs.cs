@@ -28,9 +28,9 @@ namespace ElviLor
                     // The header comes from the first item only, so every item should be the same
                     // summary type.
                     sw.WriteLine(dataList.ElementAt(0).GetHeader());
-                    foreach (IExporSource log in dataList)
+                    foreach (IExporSource item in dataList)
                     {
-                        sw.WriteLine(log.GetRow());
+                        sw.WriteLine(item.GetRow());
                     }
 
                     sw.Flush();

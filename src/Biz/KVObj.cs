@@ -137,9 +137,9 @@ namespace ElviLor.Biz
         public KVAccountBook()
         {
             var list = DaCommon<AccountBook>.GetAll();
-            foreach (var staff in list)
+            foreach (var accountBook in list)
             {
-                _dict.Add(staff.Key, staff.Name);
+                _dict.Add(accountBook.Key, accountBook.Name);
             }
         }
     }

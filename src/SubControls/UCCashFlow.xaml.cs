@@ -46,7 +46,7 @@ namespace ElviLor.SubControls
         /// <summary>
         /// Current page, set from the pager. A new search goes back to page 1.
         /// </summary>
-        private int page_count = 1;
+        private int page_index = 1;
         private KVKeyValue kv = new KVKeyValue();
         private KVGoingProject kvGoingProject = new KVGoingProject();
         private KVProject kvProject = new KVProject();
@@ -78,25 +78,25 @@ namespace ElviLor.SubControls
             // list empty and no category filter applies at start.
             cb_type_search.SelectedIndex = 0;
 
-            List<string> list1 = kv.GetValues(cb_type.SelectedValue as string);
-            this.cb_category.ItemsSource = list1;
+            List<string> categories = kv.GetValues(cb_type.SelectedValue as string);
+            this.cb_category.ItemsSource = categories;
             cb_category.SelectedIndex = 0;
 
-            List<string> list2 = kvGoingProject.GetAllValue();
-            List<string> list2_r = new List<string>() { DEF_ADD_VAL };
-            list2_r.AddRange(list2);
-            this.cb_project.ItemsSource = list2_r;
+            List<string> projects = kvGoingProject.GetAllValue();
+            List<string> projectItems = new List<string>() { DEF_ADD_VAL };
+            projectItems.AddRange(projects);
+            this.cb_project.ItemsSource = projectItems;
             cb_project.SelectedIndex = 0;
 
-            List<string> list3 = kvStaff.GetAllValue();
-            List<string> list3_r = new List<string>() { DEF_ADD_VAL };
-            list3_r.AddRange(list3);
-            this.cb_staff.ItemsSource = list3_r;
+            List<string> staffs = kvStaff.GetAllValue();
+            List<string> staffItems = new List<string>() { DEF_ADD_VAL };
+            staffItems.AddRange(staffs);
+            this.cb_staff.ItemsSource = staffItems;
             cb_staff.SelectedIndex = 0;
 
-            List<string> list3_s = new List<string>() { DEF_SEARCH_VAL };
-            list3_s.AddRange(list3);
-            this.cb_staff_search.ItemsSource = list3_s;
+            List<string> staffSearchItems = new List<string>() { DEF_SEARCH_VAL };
+            staffSearchItems.AddRange(staffs);
+            this.cb_staff_search.ItemsSource = staffSearchItems;
             cb_staff_search.SelectedIndex = 0;
 
             this.cb_accountbook.ItemsSource = kvAccount.GetAllValue();
@@ -177,7 +177,7 @@ namespace ElviLor.SubControls
             }
 
             int totalcount = 0;
-            List<CashFlow> list = DaCashFlow.GetList(this.page_count, PageSize, account, type, category, date_start, date_end, project, staff, ref totalcount);
+            List<CashFlow> list = DaCashFlow.GetList(this.page_index, PageSize, account, type, category, date_start, date_end, project, staff, ref totalcount);
 
             List<CashFlowObj> listV = new List<CashFlowObj>();
             // Ids are mapped back to display names one row at a time for the grid.
@@ -312,7 +312,7 @@ namespace ElviLor.SubControls
 
         private void dp_PageChanged(object sender, PageChangedEventArgs e)
         {
-            page_count = e.CurrentPageIndex;
+            page_index = e.CurrentPageIndex;
             this.bindData();
         }
 
@@ -373,7 +373,7 @@ namespace ElviLor.SubControls
 
         private void btn_search_Click(object sender, RoutedEventArgs e)
         {
-            page_count = 1;
+            page_index = 1;
             dp.CurrentPageIndex = 1;
             bindData();
         }

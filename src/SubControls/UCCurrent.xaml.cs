@@ -20,7 +20,7 @@ namespace ElviLor.SubControls
         /// <summary>
         /// 1-based page number, set by the pager and read by bindData.
         /// </summary>
-        private int page_count = 1;
+        private int page_index = 1;
         private KVGoingProject kvProject = new KVGoingProject();
 
         public UCCurrent()
@@ -38,7 +38,7 @@ namespace ElviLor.SubControls
         {
             int total = 0;
             // total comes back as the full row count, not this page's count, and drives the pager.
-            List<Current> lst = DaCommon<Current>.GetList(page_count, PageSize, ref total);
+            List<Current> lst = DaCommon<Current>.GetList(page_index, PageSize, ref total);
             if (lst != null && lst.Count > 0)
             {
                 List<CurrentObj> lstobj = new List<CurrentObj>();
@@ -129,7 +129,7 @@ namespace ElviLor.SubControls
 
         private void dp_PageChanged(object sender, PageChangedEventArgs e)
         {
-            page_count = e.CurrentPageIndex;
+            page_index = e.CurrentPageIndex;
             bindData();
         }
 

@@ -21,7 +21,7 @@ namespace ElviLor.SubControls
     {
         
         private const int PageSize = 20;
-        private int page_count = 1;
+        private int page_index = 1;
         private KVAccountBook kvAccount = new KVAccountBook();
         private List<MonthSum> SumList = new List<MonthSum>();  //页面显示可以用的list
         private List<IExporSource> ExportList = new List<IExporSource>();   //控制分页、排序后可以导出的list
@@ -146,7 +146,7 @@ namespace ElviLor.SubControls
 
         private void btn_search_Click(object sender, RoutedEventArgs e)
         {
-            page_count = 1;
+            page_index = 1;
             dp.CurrentPageIndex = 1;
             this.bindData();
         }
@@ -178,7 +178,7 @@ namespace ElviLor.SubControls
 
         private void dp_PageChanged(object sender, PageChangedEventArgs e)
         {
-            page_count = e.CurrentPageIndex;
+            page_index = e.CurrentPageIndex;
             // Paging only reslices SumList; changed filters take effect on the next search.
             showPage();
         }
@@ -187,8 +187,8 @@ namespace ElviLor.SubControls
         {
             if (SumList.Count > 0)
             {
-                // page_count is 1-based: page 2 skips 20 months and shows the next 20.
-                this.dg.ItemsSource = this.SumList.Skip(PageSize * (page_count - 1)).Take(PageSize);
+                // page_index is 1-based: page 2 skips 20 months and shows the next 20.
+                this.dg.ItemsSource = this.SumList.Skip(PageSize * (page_index - 1)).Take(PageSize);
             }
             else
             {

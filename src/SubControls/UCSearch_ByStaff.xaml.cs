@@ -22,7 +22,7 @@ namespace ElviLor.SubControls
         /// </summary>
         const int PageSize = 20;
 
-        int page_count = 1;            
+        int page_index = 1;            
 
         KVAccountBook kvAccount = new KVAccountBook();
         KVStaff kvStaff = new KVStaff();
@@ -146,7 +146,7 @@ namespace ElviLor.SubControls
 
         private void btn_search_Click(object sender, RoutedEventArgs e)
         {
-            this.page_count = 1;
+            this.page_index = 1;
             dp.CurrentPageIndex = 1;
             this.bindData();
         }
@@ -173,7 +173,7 @@ namespace ElviLor.SubControls
         }
         private void dp_PageChanged(object sender, BrivaRix.StockTool.ComonControl.PageChangedEventArgs e)
         {
-            this.page_count = e.CurrentPageIndex;
+            this.page_index = e.CurrentPageIndex;
             this.showPage();
         }
 
@@ -181,8 +181,8 @@ namespace ElviLor.SubControls
         {
             if (SumList.Count > 0)
             {
-                // page_count is 1-based, so page 1 skips nothing.
-                dg.ItemsSource = SumList.Skip(PageSize * (page_count - 1)).Take(PageSize);
+                // page_index is 1-based, so page 1 skips nothing.
+                dg.ItemsSource = SumList.Skip(PageSize * (page_index - 1)).Take(PageSize);
             }
             else
             {

@@ -33,7 +33,7 @@ namespace ElviLor.SubControls
         /// <summary>
         /// Current page index, set from the pager's CurrentPageIndex. It starts at 1.
         /// </summary>
-        private int page_count = 1;
+        private int page_index = 1;
 
         private void bindData()
         {
@@ -41,7 +41,7 @@ namespace ElviLor.SubControls
 
             // count is filled by reference with the total row count, which the pager uses as
             // TotalCount.
-            this.AccountBooks = GetList.GetListAccountBook(page_count, PageSize, ref count);
+            this.AccountBooks = GetList.GetListAccountBook(page_index, PageSize, ref count);
             //绑定
             this.dg_accountbook.ItemsSource = this.AccountBooks;
 
@@ -51,7 +51,7 @@ namespace ElviLor.SubControls
 
         private void dp_accountbook_PageChanged(object sender, PageChangedEventArgs e)
         {
-            page_count = e.CurrentPageIndex;
+            page_index = e.CurrentPageIndex;
             this.bindData();
         }
 

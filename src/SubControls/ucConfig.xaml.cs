@@ -27,7 +27,7 @@ namespace ElviLor.SubControls
             this.DataContext = this;
         }
 
-        private int page_count = 1;
+        private int page_index = 1;
 
         private void bindData()
         {
@@ -37,7 +37,7 @@ namespace ElviLor.SubControls
             int count = 0;
 
             // count receives the total row count for the pager.
-            this.KeyValues = GetList.GetListKeyValue(page_count, PageSize, ref count);
+            this.KeyValues = GetList.GetListKeyValue(page_index, PageSize, ref count);
             //绑定
             this.dg.ItemsSource = this.KeyValues;
 
@@ -47,7 +47,7 @@ namespace ElviLor.SubControls
 
         private void dp_PageChanged(object sender, PageChangedEventArgs e)
         {
-            page_count = e.CurrentPageIndex;
+            page_index = e.CurrentPageIndex;
             this.bindData();
         }
 

@@ -16,7 +16,7 @@ namespace ElviLor.SubControls
     public partial class ucProject : UserControl
     {
         private const int PageSize = 20;
-        private int page_count = 1;
+        private int page_index = 1;
         public List<ProjectObj> Projects { get; set; }
 
 
@@ -40,7 +40,7 @@ namespace ElviLor.SubControls
             int total = 0;
             // Projects raises no change notification, so the grid's ItemsSource is reset directly
             // below.
-            Projects = GetList.GetListProject(page_count, PageSize, ref total);
+            Projects = GetList.GetListProject(page_index, PageSize, ref total);
             this.dg_project.ItemsSource = Projects;
             dp_project.TotalCount = total;
         }
@@ -48,7 +48,7 @@ namespace ElviLor.SubControls
 
         private void btn_project_add_Click(object sender, RoutedEventArgs e)
         {
-            string name = tb_projec_name.Text.Trim();
+            string name = tb_project_name.Text.Trim();
             if (string.IsNullOrEmpty(name))
             {
                 MessageBox.Show("名称不能为空！");
@@ -126,7 +126,7 @@ namespace ElviLor.SubControls
 
         private void dp_project_PageChanged(object sender, PageChangedEventArgs e)
         {
-            page_count = e.CurrentPageIndex;
+            page_index = e.CurrentPageIndex;
             bindData();
         }
 

@@ -25,13 +25,13 @@ namespace ElviLor.SubControls
             this.DataContext = this;
         }
 
-        private int page_count = 1;
+        private int page_index = 1;
 
         private void bindData()
         {
             int count = 0;
 
-            this.Staffs = GetList.GetListStaff(page_count, PageSize, ref count);
+            this.Staffs = GetList.GetListStaff(page_index, PageSize, ref count);
             //绑定
             this.dg_staff.ItemsSource = this.Staffs;
 
@@ -41,7 +41,7 @@ namespace ElviLor.SubControls
 
         private void dp_staff_PageChanged(object sender, PageChangedEventArgs e)
         {
-            page_count = e.CurrentPageIndex;
+            page_index = e.CurrentPageIndex;
             this.bindData();
         }
 
