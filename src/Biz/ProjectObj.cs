@@ -165,7 +165,7 @@ namespace ElviLor.Biz
                     ContractSum = ContractSum,
                     EndDate = _EndDate,
                     Sum = Sum,
-                    Status = Convert.ToInt32(Status),
+                    Status = Status,
                     Memo = Memo
                 }
             );

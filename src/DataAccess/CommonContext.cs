@@ -29,8 +29,7 @@ namespace ElviLor.DataAccess
                 total = db.All.Count();
                 // PageIndex is 1-based: pageIndex 3 with pageSize 10 skips 20 rows and returns
                 // rows 21 to 30.
-                var result = db.All.OrderByDescending(d => d.Key).Skip(pageSize * (pageIndex - 1)).Take(pageSize).ToList();
-                return result;
+                return db.All.OrderByDescending(d => d.Key).Skip(pageSize * (pageIndex - 1)).Take(pageSize).ToList();
             }
         }
 
@@ -39,8 +38,7 @@ namespace ElviLor.DataAccess
             using (var db = new CommonContext<T>())
             {
                 // Rows come newest Key first, and the KV lookups fill in this order.
-                var result = db.All.OrderByDescending(d => d.Key).ToList();
-                return result;
+                return db.All.OrderByDescending(d => d.Key).ToList();
             }
         }
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data.Entity;
 using System.Linq;
 using ElviLor.DataAccess.Entity;
 
@@ -21,8 +20,7 @@ namespace ElviLor.DataAccess
             // deferred and could not run once the context is disposed.
             using (CommonContext<CashFlow> context = new CommonContext<CashFlow>())
             {
-                DbSet<CashFlow> set = context.All;
-                IQueryable<CashFlow> data = set.AsQueryable();
+                IQueryable<CashFlow> data = context.All;
 
                 if (accountBookId > 0)
                 {
@@ -68,8 +66,7 @@ namespace ElviLor.DataAccess
         {
             using (CommonContext<CashFlow> context = new CommonContext<CashFlow>())
             {
-                DbSet<CashFlow> set = context.All;
-                IQueryable<CashFlow> data = set.AsQueryable();
+                IQueryable<CashFlow> data = context.All;
 
                 if (accountBookId > 0)
                 {
@@ -117,8 +114,7 @@ namespace ElviLor.DataAccess
         {
             using (CommonContext<CashFlow> context = new CommonContext<CashFlow>())
             {
-                DbSet<CashFlow> set = context.All;
-                IQueryable<CashFlow> data = set.AsQueryable();
+                IQueryable<CashFlow> data = context.All;
 
                 // This keeps only entries whose StaffId is above 0.
                 data = data.Where(r => r.StaffId > 0);
@@ -145,8 +141,7 @@ namespace ElviLor.DataAccess
         {
             using (CommonContext<CashFlow> context = new CommonContext<CashFlow>())
             {
-                DbSet<CashFlow> set = context.All;
-                IQueryable<CashFlow> data = set.AsQueryable();
+                IQueryable<CashFlow> data = context.All;
 
                 if (accountBookId > 0)
                 {
@@ -171,8 +166,7 @@ namespace ElviLor.DataAccess
         {
             using (CommonContext<CashFlow> context = new CommonContext<CashFlow>())
             {
-                DbSet<CashFlow> set = context.All;
-                IQueryable<CashFlow> data = set.AsQueryable();
+                IQueryable<CashFlow> data = context.All;
 
                 // Shared entries are those with both ProjectId and StaffId below 0. An entry with
                 // an id of 0 is excluded both here and from GetStaffList.

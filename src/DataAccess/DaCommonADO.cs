@@ -164,7 +164,7 @@ namespace ElviLor.DataAccess
                 }
                 else
                 {
-                    return (decimal)0;
+                    return 0;
                 }
             }
         }

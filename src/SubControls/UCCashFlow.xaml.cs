@@ -183,29 +183,18 @@ namespace ElviLor.SubControls
             // Ids are mapped back to display names one row at a time for the grid.
             if (list != null && list.Count > 0)
             {
-                string _type = string.Empty;
-                string _category = string.Empty;
-                string _project = string.Empty;
-                string _staff = string.Empty;
-                string _account = string.Empty;
                 foreach (CashFlow obj in list)
                 {
-                    _type = KVConstHelper.GetInstance().GetValue<KVCashFlowType>(obj.Type);
-                    _category = this.kv.GetValue(obj.Category);
-                    _project = this.kvProject.GetValue(obj.ProjectId);
-                    _staff = this.kvStaff.GetValue(obj.StaffId);
-                    _account = this.kvAccount.GetValue(obj.AccountBookId);
-
                     listV.Add(new CashFlowObj()
                     {
                         Key = obj.Key,
-                        Type = _type,
-                        Category = _category,
+                        Type = KVConstHelper.GetInstance().GetValue<KVCashFlowType>(obj.Type),
+                        Category = this.kv.GetValue(obj.Category),
                         Amount = obj.Amount,
                         InitDate = obj.Date,
-                        Project = _project,
-                        Staff = _staff,
-                        AccountBook = _account,
+                        Project = this.kvProject.GetValue(obj.ProjectId),
+                        Staff = this.kvStaff.GetValue(obj.StaffId),
+                        AccountBook = this.kvAccount.GetValue(obj.AccountBookId),
                         Memo = obj.Memo
                     });
                 }

@@ -42,12 +42,10 @@ namespace ElviLor.SubControls
             if (lst != null && lst.Count > 0)
             {
                 List<CurrentObj> lstobj = new List<CurrentObj>();
-                string typestr = string.Empty;
-                string projectstr = string.Empty;
                 foreach (Current bo in lst)
                 {
-                    typestr = KVConstHelper.GetInstance().GetValue<KVCurrentType>(bo.Type);
-                    projectstr = this.kvProject.GetValue(bo.ProjectId);
+                    string typestr = KVConstHelper.GetInstance().GetValue<KVCurrentType>(bo.Type);
+                    string projectstr = this.kvProject.GetValue(bo.ProjectId);
                     // Rows are display copies with type and project turned into text. Key is kept
                     // so the row's remove button can name the record.
                     lstobj.Add(new CurrentObj { Key = bo.Key, Type = typestr, Amount = bo.Amount, Date = bo.Date, Project = projectstr, Memo = bo.Memo });

@@ -130,7 +130,7 @@ namespace ElviLor.SubControls
             // The export takes every month of the query, not only the visible page.
             foreach (MonthSum sm in SumList)
             {
-                ExportList.Add(sm as IExporSource);
+                ExportList.Add(sm);
             }
 
 

@@ -158,7 +158,7 @@ namespace ElviLor.SubControls
             ExportList.Clear();
             foreach (ProjectSum d in SumList)
             {
-                ExportList.Add(d as IExporSource);
+                ExportList.Add(d);
             }
 
 

@@ -80,14 +80,13 @@ namespace ElviLor.SubControls
 
             Dictionary<string, MonthSum> dic = new Dictionary<string, MonthSum>();
 
-            string key = string.Empty;
             if (list != null && list.Count > 0)
             {
                 foreach (CashFlow d in list)
                 {
                     // There is one bucket per calendar year and month. The month has no leading
                     // zero, and the key is also the label shown in the grid.
-                    key = d.Date.Year + "年" + d.Date.Month + "月";
+                    string key = d.Date.Year + "年" + d.Date.Month + "月";
                     if (dic.ContainsKey(key))
                     {
                         MonthSum oldSum = dic[key];
@@ -128,7 +127,7 @@ namespace ElviLor.SubControls
             ExportList.Clear();
             foreach (MonthSum d in SumList)
             {
-                ExportList.Add(d as IExporSource);
+                ExportList.Add(d);
             }
 
 

@@ -131,7 +131,7 @@ namespace ElviLor.SubControls
             ExportList.Clear();
             foreach (StafftSum d in SumList)
             {
-                ExportList.Add(d as IExporSource);
+                ExportList.Add(d);
             }
 
 
