@@ -65,7 +65,7 @@ namespace ElviLor.Biz
                 _dict.Add(keyvalue.Key, keyvalue.Value);
                 // Only Type 1 counts as income. Every other Type value, including unknown ones,
                 // goes to outcome.
-                if (keyvalue.Type == 1)
+                if (keyvalue.Type == (int)KVCashFlowType.emCashFlowType.In)
                 {
                     _dictIncome.Add(keyvalue.Key, keyvalue.Value);
                 }
@@ -81,7 +81,7 @@ namespace ElviLor.Biz
             var type = KVConstHelper.GetInstance().GetKey<KVCashFlowType>(cashFlowName);
             // Any cash flow name that does not map to 1, including an unknown name, gets the
             // outcome list.
-            if (type == 1)
+            if (type == (int)KVCashFlowType.emCashFlowType.In)
             {
                 return _dictIncome.Values.ToList();
             }
@@ -111,7 +111,7 @@ namespace ElviLor.Biz
             foreach (var project in list)
             {
                 // Only projects with Status 0 are offered.
-                if (project.Status == 0)
+                if (project.Status == (int)KVProjectStatus.emProjectStatus.Progress)
                 {
                     _dict.Add(project.Key, project.Name);
                 }

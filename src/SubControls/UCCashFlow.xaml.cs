@@ -202,8 +202,8 @@ namespace ElviLor.SubControls
                 // The totals use the same filters as the page except type, which is fixed to 1 for
                 // income and -1 for expense. They take no paging arguments and are only queried
                 // when the current page has rows.
-                decimal income = DaCashFlow.GetTotal(account, 1, category, date_start, date_end, project, staff);
-                decimal expense = DaCashFlow.GetTotal(account, -1, category, date_start, date_end, project, staff);
+                decimal income = DaCashFlow.GetTotal(account, (int)KVCashFlowType.emCashFlowType.In, category, date_start, date_end, project, staff);
+                decimal expense = DaCashFlow.GetTotal(account, (int)KVCashFlowType.emCashFlowType.Out, category, date_start, date_end, project, staff);
                 this.lb_sm.Text = "总收入:" + income + "，总支出" + expense;
             }
             else

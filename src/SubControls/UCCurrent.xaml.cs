@@ -62,8 +62,8 @@ namespace ElviLor.SubControls
             }
             // Type 1 fills the first half of the label and -1 the second. Both are read again on
             // every reload, so adds and deletes show in the label.
-            decimal sumin = DaCurrent.GetTotal(1);
-            decimal sumout = DaCurrent.GetTotal(-1);
+            decimal sumin = DaCurrent.GetTotal((int)KVCurrentType.emCurrentType.In);
+            decimal sumout = DaCurrent.GetTotal((int)KVCurrentType.emCurrentType.Out);
             lb_sm.Text = "应收:" + sumin + ",应付:" + sumout;
         }
 

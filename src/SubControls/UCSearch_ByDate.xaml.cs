@@ -88,7 +88,7 @@ namespace ElviLor.SubControls
                     {
                         MonthSum ms = dicSum[month];
                         // Only type 1 counts as income; every other type value adds to Outcome.
-                        if (cash.Type == 1)
+                        if (cash.Type == (int)KVCashFlowType.emCashFlowType.In)
                         {
                             ms.Income += cash.Amount;
                         }
@@ -100,7 +100,7 @@ namespace ElviLor.SubControls
                     else
                     {
 
-                        if (cash.Type == 1)
+                        if (cash.Type == (int)KVCashFlowType.emCashFlowType.In)
                         {
 
                             // A new month starts with just one side set; the other stays 0.

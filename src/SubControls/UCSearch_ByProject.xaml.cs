@@ -101,7 +101,7 @@ namespace ElviLor.SubControls
                     if (dic.ContainsKey(d.ProjectId))
                     {
                         ProjectSum oldSum = dic[d.ProjectId];
-                        if (d.Type == 1)
+                        if (d.Type == (int)KVCashFlowType.emCashFlowType.In)
                         {
                             oldSum.Income = d.Total;
                         }
@@ -112,7 +112,7 @@ namespace ElviLor.SubControls
                     }
                     else
                     {
-                        if (d.Type == 1)
+                        if (d.Type == (int)KVCashFlowType.emCashFlowType.In)
                         {
                             dic.Add(d.ProjectId, new ProjectSum { ProjectId = d.ProjectId, Project = kvProject.GetValue(d.ProjectId), Income = d.Total });
                         }
@@ -134,7 +134,7 @@ namespace ElviLor.SubControls
                         if (dic.ContainsKey(d.ProjectId))
                         {
                             ProjectSum oldSum = dic[d.ProjectId];
-                            if (d.Type == 1)
+                            if (d.Type == (int)KVCurrentType.emCurrentType.In)
                             {
                                 oldSum.Receivable = d.Total;
                             }

@@ -90,7 +90,7 @@ namespace ElviLor.SubControls
                     if (dic.ContainsKey(key))
                     {
                         MonthSum oldSum = dic[key];
-                        if (d.Type == 1)
+                        if (d.Type == (int)KVCashFlowType.emCashFlowType.In)
                         {
                             // Each transaction is added into its month, so repeated rows
                             // accumulate. Type 1 is income; any other value counts as outcome.
@@ -103,7 +103,7 @@ namespace ElviLor.SubControls
                     }
                     else
                     {
-                        if (d.Type == 1)
+                        if (d.Type == (int)KVCashFlowType.emCashFlowType.In)
                         {
                             dic.Add(key, new MonthSum { Month = key, Income = d.Amount });
                         }

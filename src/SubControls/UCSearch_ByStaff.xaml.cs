@@ -92,7 +92,7 @@ namespace ElviLor.SubControls
                     if (dic.ContainsKey(d.StaffId))
                     {
                         StafftSum oldSum = dic[d.StaffId];
-                        if (d.Type == 1)
+                        if (d.Type == (int)KVCashFlowType.emCashFlowType.In)
                         {
                             oldSum.Income += d.Amount;
                         }
@@ -103,7 +103,7 @@ namespace ElviLor.SubControls
                     }
                     else
                     {
-                        if (d.Type == 1)
+                        if (d.Type == (int)KVCashFlowType.emCashFlowType.In)
                         {
                             // The staff name is looked up once, when the id first appears.
                             dic.Add(d.StaffId, new StafftSum { StaffId = d.StaffId, Staff = kvStaff.GetValue(d.StaffId), Income = d.Amount });
