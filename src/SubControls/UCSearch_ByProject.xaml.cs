@@ -83,14 +83,14 @@ namespace ElviLor.SubControls
                 accountbookid = kvAccount.GetKey(cb_accountbook_search.SelectedValue as string);
             }
 
-            List<DataAccess.Entity.ProjectSum> sum = DaSum.GetCashFlowList(accountbookid, StartDate, EndDate);
+            List<DataAccess.Entity.ProjectSum> cashFlowSums = DaSum.GetCashFlowList(accountbookid, StartDate, EndDate);
 
             Dictionary<int, ProjectSum> dic = new Dictionary<int, ProjectSum>();
 
-            if (sum != null && sum.Count > 0)
+            if (cashFlowSums != null && cashFlowSums.Count > 0)
             {
                 List<int> lstProject = new List<int>();
-                foreach (DataAccess.Entity.ProjectSum d in sum)
+                foreach (DataAccess.Entity.ProjectSum d in cashFlowSums)
                 {
                     // A project with both an income and an outcome row is added to this list
                     // twice.
@@ -126,10 +126,10 @@ namespace ElviLor.SubControls
 
                 // Receivables and payables are fetched only for projects that have cash flow in
                 // the range. Rows for any other project are ignored below.
-                List<DataAccess.Entity.ProjectSum> sum2 = DaSum.GetCurrentList(lstProject.ToArray());
-                if (sum2 != null && sum2.Count > 0)
+                List<DataAccess.Entity.ProjectSum> currentSums = DaSum.GetCurrentList(lstProject.ToArray());
+                if (currentSums != null && currentSums.Count > 0)
                 {
-                    foreach (DataAccess.Entity.ProjectSum d in sum2)
+                    foreach (DataAccess.Entity.ProjectSum d in currentSums)
                     {
                         if (dic.ContainsKey(d.ProjectId))
                         {
